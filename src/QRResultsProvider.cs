@@ -61,14 +61,12 @@ public class QRResultsProvider : MonoBehaviour
 
                 UnityEngine.Debug.Log("Word Found from service : " + QrInfo_Selected_Country);
 
-                // Frame colour and text are set before the null check below, so a null result
-                // throws here first.
-                SetColors(QrInfo_Selected_Country.frame_color);
-
-                text_local.text = QrInfo_Selected_Country.text_local;
-
                 if (QrInfo_Selected_Country != null)
                 {
+                    SetColors(QrInfo_Selected_Country.frame_color);
+
+                    text_local.text = QrInfo_Selected_Country.text_local;
+
                     if(QrInfo_Selected_Country.picture == string.Empty)
                     {
                         qrImage.sprite = Resources.Load<Sprite>("Image/" + Constants.value_no_image);                       
@@ -104,12 +102,12 @@ public class QRResultsProvider : MonoBehaviour
             Debug.Log("Word Found from db : " + QrItem_Selected_Country);
 
 
-            SetColors(QrItem_Selected_Country.frame_color);
-
-            text_local.text = QrItem_Selected_Country.text_local;
-
             if (QrItem_Selected_Country != null)
             {
+                SetColors(QrItem_Selected_Country.frame_color);
+
+                text_local.text = QrItem_Selected_Country.text_local;
+
                 // country and sound must be set before PlaySounds, which builds the offline
                 // resource path from them.
                 country = Utilities.instance.GetSelectedCountry();
@@ -147,13 +145,13 @@ public class QRResultsProvider : MonoBehaviour
 
                 UnityEngine.Debug.Log("Word Found from service : " + QrInfo_my_Country);
 
-                SetColors(QrInfo_my_Country.frame_color);
-
-                text_local.text = QrInfo_my_Country.text_local;
-
 
                 if (QrInfo_my_Country != null)
                 {
+                    SetColors(QrInfo_my_Country.frame_color);
+
+                    text_local.text = QrInfo_my_Country.text_local;
+
                     if(QrInfo_my_Country.picture == string.Empty)
                     {
                         qrImage.sprite = Resources.Load<Sprite>("Image/" + Constants.value_no_image);                     
