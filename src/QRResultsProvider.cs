@@ -183,8 +183,6 @@ public class QRResultsProvider : MonoBehaviour
 
             if (QrItem_my_Country != null)
             {
-                // With no picture, text, sound and frame colour are left as they were for the
-                // selected country.
                 if(QrItem_my_Country.picture == string.Empty)
                 {
                     qrImage.sprite = Resources.Load<Sprite>("Image/" + Constants.value_no_image);                   
@@ -192,14 +190,14 @@ public class QRResultsProvider : MonoBehaviour
                 else
                 {
                     qrImage.sprite = Resources.Load<Sprite>("Image/" + QrItem_my_Country.picture);
+                }
 
-                    text_local.text = QrItem_my_Country.text_local;
+                text_local.text = QrItem_my_Country.text_local;
 
-                    country = Utilities.instance.GetMyLanguage();
-                    sound = QrItem_my_Country.sound;
-                    PlaySounds();
-                    SetColors(QrItem_my_Country.frame_color);
-                }               
+                country = Utilities.instance.GetMyLanguage();
+                sound = QrItem_my_Country.sound;
+                PlaySounds();
+                SetColors(QrItem_my_Country.frame_color);
             }
 
         }
