@@ -138,7 +138,11 @@ public class QRResultsProvider : MonoBehaviour
             StopSounds();
 
             // Looks up the same word in the user's language using the word returned by
-            // SetPrimaryData, so that must have completed first.
+            // SetPrimaryData; until that has come, there is nothing to look up.
+            if (QrInfo_Selected_Country == null)
+            {
+                return;
+            }
             StartCoroutine(WebRequestController.Instance.GetQrItem(QrInfo_Selected_Country.word.ToString().ToLower(), Country.ToLower(), (QrInfo) =>
             {
                 QrInfo_my_Country = QrInfo;
@@ -176,7 +180,11 @@ public class QRResultsProvider : MonoBehaviour
         }
         else
         {
-            // Depends on the offline item from SetPrimaryData; a null there throws here.
+            // Depends on the offline item from SetPrimaryData; with none there is nothing to look up.
+            if (QrItem_Selected_Country == null)
+            {
+                return;
+            }
             QrItem_my_Country = DatabaseAccessor.instance.GetQRItem(QrItem_Selected_Country.word.ToString().ToLower(), Country);
 
             Debug.Log("Word Found from db : " + QrItem_my_Country);

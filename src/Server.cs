@@ -6,7 +6,7 @@ public class Server
     /// All API URLs are built from this root at type initialisation, so changing it later does not
     /// update them.
     /// </summary>
-    public static string ServerRoot = System.Environment.GetEnvironmentVariable("QR_SERVER_ROOT") ?? "http://qrserver.example/";
+    public static string ServerRoot = System.Environment.GetEnvironmentVariable("QR_SERVER_ROOT") ?? "https://qrserver.example/";
 
     public static string UserUrl = ServerRoot+"api/login";
 

@@ -43,7 +43,7 @@ public class WebRequestController : MonoBehaviour
       form.AddField("password", "YOUR_LOGIN_PASSWORD");
       UnityWebRequest www = UnityWebRequest.Post(Server.UserUrl, form);
       yield return www.SendWebRequest();
-      if (www.isNetworkError)
+      if (www.isNetworkError || www.isHttpError)
       {
         // Failures are only logged, and the scan button stays in its current state.
         Debug.Log(www.error);
@@ -52,8 +52,7 @@ public class WebRequestController : MonoBehaviour
       {
         Debug.Log("User Data Received");
         UserInfo i = new UserInfo();
-        // isNetworkError is false for HTTP error codes, so error response bodies are parsed here
-        // as well. A missing token yields null.
+        // A missing token yields null.
         Server.ApiToken = i.GetUserFromJSON(www.downloadHandler.text).api_token;
         // A token longer than five characters counts as a login. A second successful login toggles
         // the button back off.
@@ -84,17 +83,18 @@ public class WebRequestController : MonoBehaviour
       {
         wwwQr.Abort();
       }
-      wwwQr = UnityWebRequest.Post(Server.QRItemUrl, form);
-      yield return wwwQr.SendWebRequest();
-      if (wwwQr.isNetworkError)
+      // This coroutine reads its own request, as the field may hold a newer one when it resumes.
+      UnityWebRequest www = wwwQr = UnityWebRequest.Post(Server.QRItemUrl, form);
+      yield return www.SendWebRequest();
+      if (www.isNetworkError || www.isHttpError)
       {
-        Debug.Log(wwwQr.error);
+        Debug.Log(www.error);
       }
       else
       {
-        Debug.Log("Qr Data Received: " + wwwQr.downloadHandler.text);
+        Debug.Log("Qr Data Received: " + www.downloadHandler.text);
         QrInfo i = new QrInfo();
-        i = i.GetQrItemFromJSON(wwwQr.downloadHandler.text);
+        i = i.GetQrItemFromJSON(www.downloadHandler.text);
         // The callback runs only on success. On failure the error is just logged, so callers must
         // not wait for it.
         callback(i);
@@ -117,16 +117,16 @@ public class WebRequestController : MonoBehaviour
         wwwPicture.Abort();
       }
       // ImageURL is appended directly to ServerRoot, so it must be a path relative to that root.
-      wwwPicture = UnityWebRequestTexture.GetTexture(Server.ServerRoot + ImageURL);
-      yield return wwwPicture.SendWebRequest();
-      if (wwwPicture.isNetworkError)
+      UnityWebRequest www = wwwPicture = UnityWebRequestTexture.GetTexture(Server.ServerRoot + ImageURL);
+      yield return www.SendWebRequest();
+      if (www.isNetworkError || www.isHttpError)
       {
-        Debug.Log(wwwPicture.error);
+        Debug.Log(www.error);
       }
       else
       {
         Debug.Log("Picture Received at: " + Server.ServerRoot + ImageURL);
-        Texture2D t = ((DownloadHandlerTexture)wwwPicture.downloadHandler).texture;
+        Texture2D t = ((DownloadHandlerTexture)www.downloadHandler).texture;
         callback(t);
       }
     }
@@ -145,16 +145,16 @@ public class WebRequestController : MonoBehaviour
       wwwSound.Abort();
     }
     // With AudioType.UNKNOWN, Unity decides the audio format itself.
-    wwwSound = UnityWebRequestMultimedia.GetAudioClip(Server.ServerRoot + SoundURL, AudioType.UNKNOWN);
-    yield return wwwSound.SendWebRequest();
-    if (wwwSound.isNetworkError)
+    UnityWebRequest www = wwwSound = UnityWebRequestMultimedia.GetAudioClip(Server.ServerRoot + SoundURL, AudioType.UNKNOWN);
+    yield return www.SendWebRequest();
+    if (www.isNetworkError || www.isHttpError)
     {
-      Debug.Log(wwwSound.error);
+      Debug.Log(www.error);
     }
     else
     {
       Debug.Log("Sound Received at: " + Server.ServerRoot + SoundURL);
-      AudioClip theSound = ((DownloadHandlerAudioClip)wwwSound.downloadHandler).audioClip;
+      AudioClip theSound = ((DownloadHandlerAudioClip)www.downloadHandler).audioClip;
       callback(theSound);
     }
   }

@@ -49,6 +49,8 @@ public class OfflineTests
         var scene = Setup.Scan("zebra", "fr", "en", online: false);
 
         Assert.Equal("", scene.results.text_local.text);
+        scene.Swipe(900, 100);
+        Assert.Equal("", scene.results.text_local.text);
         Assert.Empty(Setup.Exceptions);
     }
 }

@@ -70,6 +70,38 @@ public class OnlineTests
         var scene = Setup.Scan("zebra", "fr", "en", online: true);
 
         Assert.Equal("", scene.results.text_local.text);
+        scene.Swipe(900, 100);
+        Assert.Equal("", scene.results.text_local.text);
         Assert.Empty(Setup.Exceptions);
+
+        scene = Setup.Scan("cat", "fr", "de", online: true);
+        scene.Swipe(900, 100);
+        Assert.Equal("", scene.results.text_local.text);
+        Assert.Empty(Setup.Exceptions);
+    }
+
+    [Fact]
+    public void AnErrorStatusFromTheServiceShowsNothingAndThrowsNothing()
+    {
+        string qrItemUrl = Server.QRItemUrl, serverRoot = Server.ServerRoot;
+        try
+        {
+            Server.QRItemUrl = serverRoot + "api/none";
+            var scene = Setup.Scan("cat", "fr", "en", online: true);
+            Assert.Equal("", scene.results.text_local.text);
+            Assert.Empty(Setup.Exceptions);
+
+            Server.QRItemUrl = qrItemUrl;
+            Server.ServerRoot = serverRoot + "none/";
+            scene = Setup.Scan("cat", "fr", "en", online: true);
+            Assert.Equal("chat", scene.results.text_local.text);
+            Assert.Null(scene.results.qrImage.sprite);
+            Assert.False(scene.results.Audio.isPlaying);
+            Assert.Empty(Setup.Exceptions);
+        }
+        finally
+        {
+            (Server.QRItemUrl, Server.ServerRoot) = (qrItemUrl, serverRoot);
+        }
     }
 }

@@ -100,6 +100,7 @@ namespace UnityEngine.Networking
 
         public DownloadHandler downloadHandler { get; }
         public bool isNetworkError { get; private set; }
+        public bool isHttpError { get; private set; }
         public string error { get; private set; }
 
         internal UnityWebRequest(HttpRequestMessage request, DownloadHandler downloadHandler)
@@ -114,7 +115,7 @@ namespace UnityEngine.Networking
         internal static UnityWebRequest Get(string uri, DownloadHandler downloadHandler) =>
             new UnityWebRequest(new HttpRequestMessage(HttpMethod.Get, uri), downloadHandler);
 
-        /// <summary>An HTTP error status is an answer: only a request that got none sets isNetworkError.</summary>
+        /// <summary>A request that got no answer sets isNetworkError; an answer with an error status sets isHttpError.</summary>
         public AsyncOperation SendWebRequest()
         {
             try
@@ -124,6 +125,8 @@ namespace UnityEngine.Networking
                 response.Content.ReadAsStream().CopyTo(body);
                 downloadHandler.data = body.ToArray();
                 downloadHandler.fileName = Path.GetFileNameWithoutExtension(request.RequestUri.AbsolutePath);
+                isHttpError = (int)response.StatusCode >= 400;
+                error = isHttpError ? $"HTTP/1.1 {(int)response.StatusCode} {response.ReasonPhrase}" : null;
             }
             catch (HttpRequestException e)
             {
