@@ -10,10 +10,7 @@ namespace SQLite4Unity3d
         ImplicitPK = 1,
         ImplicitIndex = 2,
 
-        /// <summary>
-        /// AllImplicit is ImplicitPK | ImplicitIndex (1 + 2 = 3).
-        /// </summary>
-        AllImplicit = 3,
+        AllImplicit = ImplicitPK | ImplicitIndex,
 
         AutoIncPK = 4
     }
