@@ -143,7 +143,7 @@ public class QRResultsProvider : MonoBehaviour
             {
                 return;
             }
-            StartCoroutine(WebRequestController.Instance.GetQrItem(QrInfo_Selected_Country.word.ToString().ToLower(), Country.ToLower(), (QrInfo) =>
+            StartCoroutine(WebRequestController.Instance.GetQrItem(QrInfo_Selected_Country.word.ToLower(), Country.ToLower(), (QrInfo) =>
             {
                 QrInfo_my_Country = QrInfo;
 
@@ -185,7 +185,7 @@ public class QRResultsProvider : MonoBehaviour
             {
                 return;
             }
-            QrItem_my_Country = DatabaseAccessor.instance.GetQRItem(QrItem_Selected_Country.word.ToString().ToLower(), Country);
+            QrItem_my_Country = DatabaseAccessor.instance.GetQRItem(QrItem_Selected_Country.word.ToLower(), Country);
 
             Debug.Log("Word Found from db : " + QrItem_my_Country);
 
