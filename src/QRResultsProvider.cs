@@ -55,9 +55,9 @@ public class QRResultsProvider : MonoBehaviour
             // is pending.
             StopSounds();
 
-            StartCoroutine(WebRequestController.Instance.GetQrItem(scannedQr.ToLower(), Country.ToLower(), (QrInfo) =>
+            StartCoroutine(WebRequestController.Instance.GetQrItem(scannedQr.ToLower(), Country.ToLower(), (qrInfo) =>
             {
-                QrInfo_Selected_Country = QrInfo;
+                QrInfo_Selected_Country = qrInfo;
 
                 UnityEngine.Debug.Log("Word Found from service : " + QrInfo_Selected_Country);
 
@@ -143,9 +143,9 @@ public class QRResultsProvider : MonoBehaviour
             {
                 return;
             }
-            StartCoroutine(WebRequestController.Instance.GetQrItem(QrInfo_Selected_Country.word.ToLower(), Country.ToLower(), (QrInfo) =>
+            StartCoroutine(WebRequestController.Instance.GetQrItem(QrInfo_Selected_Country.word.ToLower(), Country.ToLower(), (qrInfo) =>
             {
-                QrInfo_my_Country = QrInfo;
+                QrInfo_my_Country = qrInfo;
 
                 UnityEngine.Debug.Log("Word Found from service : " + QrInfo_my_Country);
 
