@@ -55,8 +55,7 @@ public class SwipeController : MonoBehaviour
                     print("left swipe");
                     // A swipe ending over any UI element stops sounds, and the screen change below
                     // still happens.
-                    var shouldDiscardTap = shouldDiscardSwipe(t.position);
-                    if (shouldDiscardTap == true)
+                    if (shouldDiscardSwipe(t.position))
                     {
                         QRResultsProvider.Instance.StopSounds();
                     }
@@ -80,8 +79,7 @@ public class SwipeController : MonoBehaviour
                 {
                     //swipe right
                     print("right swipe");
-                    var shouldDiscardTap = shouldDiscardSwipe(t.position);
-                    if (shouldDiscardTap == true)
+                    if (shouldDiscardSwipe(t.position))
                     {
                         QRResultsProvider.Instance.StopSounds();
                     }
